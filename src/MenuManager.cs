@@ -188,14 +188,14 @@ public class MenuManager : MonoBehaviour
 			GUI.DrawTexture(new Rect(150f, 514f, 500f, 60f), itsMenuGuidePicture);
 			GUI.Label(new Rect(160f, 530f, 500f, 20f), "数字キーでゲーム番号を選び、空白キーでゲーム開始。", itsGuideStyle);
 			GUI.Label(new Rect(160f, 550f, 500f, 20f), "[ esc ]キーで終了、[ H ]キーで説明表示、[ , ]と[ . ]キーで音量調節。", itsGuideStyle);
-			break;
+			goto case 3;
 		case 3:
 		case 4:
 		case 5:
 			GUI.DrawTexture(new Rect(100f, 0f, 600f, 200f), itsTitlePicture);
 			GUI.Label(new Rect(500f, 150f, 125f, 20f), itsVersionString, itsVersionStyle);
-			// The list starts at 1, so stage 0 is never drawn. The listing shows only while a
-			// choice is pending.
+			// The list starts at 1, so stage 0 is never drawn. The listing shows while selecting
+			// and while a choice is pending.
 			num = 1;
 			while (num < 10)
 			{
