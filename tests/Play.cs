@@ -40,6 +40,19 @@ static class Play
 		return Game.Screen();
 	}
 
+	/// <summary>Puts a stage of the test's own in place of stage 1, before the first frame.</summary>
+	public static void Stage(params string[] theRows)
+	{
+		Game.player.GetComponent<MenuManager>().itsScenary[1] = new TextAsset("01Test\n" + string.Join("\n", theRows) + "\n");
+	}
+
+	/// <summary>Stage 1 started from the menu, the craft deployed and under control.</summary>
+	public static string ToPlay() { return Keys("1.2", "space", "2.0"); }
+
+	public static GameObject ship { get { return GameObject.Find("Ship(Clone)"); } }
+
+	public static string Damage() { return System.Text.RegularExpressions.Regex.Match(Game.Screen(), "damage > (\\d+)").Groups[1].Value; }
+
 	/// <summary>From the start to the menu, with the stage list showing.</summary>
 	public static string ToMenu() { return Keys("1.2"); }
 
