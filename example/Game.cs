@@ -17,21 +17,63 @@ public static class Game
 	/// <summary>The root object tagged Player, which carries the managers.</summary>
 	public static GameObject player;
 
-	/// <summary>Adds a component whose art, sound and style fields get blank placeholders.</summary>
-	static T Add<T>(GameObject theObject) where T : Component
+	static GameObject itsExplosion;
+	static readonly List<GameObject> itsPrefabs = new List<GameObject>();
+
+	static T Add<T>(GameObject theObject) where T : Component { return (T)Add(theObject, typeof(T)); }
+
+	/// <summary>Adds a component whose art, sound and style fields get blank placeholders, and
+	/// whose explosion is the plain one.</summary>
+	static Component Add(GameObject theObject, Type theType)
 	{
-		var aComponent = theObject.AddComponent<T>();
-		foreach (var aField in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance)) {
-			if (aField.FieldType == typeof(GUIStyle)) aField.SetValue(aComponent, new GUIStyle());
+		var aComponent = theObject.AddComponent(theType);
+		foreach (var aField in theType.GetFields(BindingFlags.Public | BindingFlags.Instance)) {
+			if (aField.FieldType == typeof(GUIStyle)) aField.SetValue(aComponent, new GUIStyle { name = aField.Name });
 			if (aField.FieldType == typeof(Texture2D)) aField.SetValue(aComponent, new Texture2D(aField.Name));
 			if (aField.FieldType == typeof(AudioClip)) aField.SetValue(aComponent, new AudioClip { name = aField.Name, length = 1 });
 			if (aField.FieldType == typeof(float) && aField.Name.EndsWith("Volume")) aField.SetValue(aComponent, 1f);
+			if (aField.Name == "itsExplosion") aField.SetValue(aComponent, itsExplosion);
 			if (aField.FieldType == typeof(Texture2D[])) {
 				var aArray = (Texture2D[])aField.GetValue(aComponent);
 				for (var i = 0; i < aArray.Length; i++) aArray[i] = new Texture2D(aField.Name + i);
 			}
 		}
 		return aComponent;
+	}
+
+	/// <summary>A prefab: taken out of the scene once the scene is built.</summary>
+	static GameObject Prefab(string theName)
+	{
+		var aPrefab = new GameObject(theName);
+		itsPrefabs.Add(aPrefab);
+		return aPrefab;
+	}
+
+	/// <summary>A prefab with a box, a collision type, the receiver beside its scripts, and the
+	/// scripts with their life and firing interval.</summary>
+	static GameObject Enemy(string theName, int theType, int theLife, float theInterval, params Type[] theScripts)
+	{
+		var aEnemy = Prefab(theName);
+		Add<BoxCollider>(aEnemy);
+		Add<CollisionActionA>(aEnemy).itsType = theType;
+		Add<CollisionActionB>(aEnemy);
+		foreach (var aType in theScripts) {
+			var aScript = Add(aEnemy, aType);
+			var aLife = aType.GetField("itsMaxLife");
+			var aInterval = aType.GetField("itsInterval");
+			if (aLife != null) aLife.SetValue(aScript, theLife);
+			if (aInterval != null && aInterval.FieldType == typeof(float)) aInterval.SetValue(aScript, theInterval);
+		}
+		return aEnemy;
+	}
+
+	/// <summary>Fills a stage slot, and the next one with the ceiling variant: the same prefab
+	/// turned upside down.</summary>
+	static void Slots(GameObject[] theSlots, int theSlot, Func<GameObject> theMake)
+	{
+		theSlots[theSlot] = theMake();
+		theSlots[theSlot + 1] = theMake();
+		theSlots[theSlot + 1].transform.localRotation = Quaternion.Euler(0, 0, 180);
 	}
 
 	static GameObject Child(GameObject theParent, string theName, Vector3 thePosition)
@@ -50,34 +92,29 @@ public static class Game
 		Engine.Reset();
 		UnityEngine.Screen.width = screenWidth;
 		UnityEngine.Screen.height = screenHeight;
-		var aPrefabs = new List<GameObject>();
+		itsPrefabs.Clear();
 
-		var aExplosion = new GameObject("Explosion");
-		Add<ExplosionAction>(aExplosion);
-		Add<AudioSource>(aExplosion);
-		aPrefabs.Add(aExplosion);
+		itsExplosion = Prefab("Explosion");
+		Add<ExplosionAction>(itsExplosion);
+		Add<AudioSource>(itsExplosion);
 
-		var aBlock = new GameObject("Block");
+		var aBlock = Prefab("Block");
 		Add<BoxCollider>(aBlock);
 		Add<Renderer>(aBlock);
 		Add<CollisionActionA>(aBlock).itsType = 0;
 		Add<CollisionActionB>(aBlock);
-		aPrefabs.Add(aBlock);
 
-		var aOutside = new GameObject("Outside");
+		var aOutside = Prefab("Outside");
 		Add<Renderer>(aOutside);
-		aPrefabs.Add(aOutside);
 
-		var aDeploySound = new GameObject("DeploySound");
+		var aDeploySound = Prefab("DeploySound");
 		Add<AudioSource>(aDeploySound);
 		Add<EffectCleaner>(aDeploySound);
-		aPrefabs.Add(aDeploySound);
 
-		var aShip = new GameObject("Ship");
+		var aShip = Prefab("Ship");
 		var aMotor = Add<IronCicadaMotor>(aShip);
 		aMotor.itsSpeed = 6;
 		aMotor.itsMaxLife = 50;
-		aMotor.itsExplosion = aExplosion;
 		Add<IronCicadaGunner>(aShip);
 		Add<BoxCollider>(aShip).size = new Vector3(0.8f, 0.5f, 1);
 		aShip.collider.enabled = false;
@@ -86,12 +123,10 @@ public static class Game
 		Add<CollisionActionA>(aShip).itsType = 1;
 		Add<CollisionActionB>(aShip);
 		Add<SoundEffectCaster>(aShip).itsSoundEffect = aDeploySound;
-		aPrefabs.Add(aShip);
 
-		var aMonitor = new GameObject("PerfMonitor");
+		var aMonitor = Prefab("PerfMonitor");
 		Add<PerformanceMonitor>(aMonitor);
 		Add<ScreenManagerGui>(aMonitor);
-		aPrefabs.Add(aMonitor);
 
 		player = new GameObject("Player");
 		player.tag = "Player";
@@ -137,7 +172,76 @@ public static class Game
 		aBorder.itsBlock = aBlock;
 		aBorder.itsOutside = aOutside;
 
-		foreach (var aPrefab in aPrefabs) Engine.MakePrefab(aPrefab);
+		BuildEnemies(aField.itsFieldObject);
+		foreach (var aPrefab in itsPrefabs) Engine.MakePrefab(aPrefab);
+	}
+
+	/// <summary>The prefabs of the stage letters, in the slots FieldObjectsGenerator maps them to.</summary>
+	static void BuildEnemies(GameObject[] theSlots)
+	{
+		Slots(theSlots, 0, () => Enemy("TriCannon", 3, 3, 2, typeof(TriCannonGunner), typeof(TriCannonAction)));
+		Slots(theSlots, 2, () => Enemy("MiniCannon", 3, 3, 2, typeof(MiniCannonGunner), typeof(MiniCannonAction)));
+		Slots(theSlots, 4, () => Enemy("MultiCannon", 3, 5, 1.5f, typeof(MultiCannonGunner), typeof(MultiCannonAction)));
+		Slots(theSlots, 6, () => Enemy("ArreyCannon", 3, 3, 0.8f, typeof(ArreyCannonGunner), typeof(ArreyCannonAction)));
+		Slots(theSlots, 8, () => Enemy("Sniper", 3, 3, 2, typeof(SniperGunner), typeof(SniperAction)));
+		Slots(theSlots, 10, () => Enemy("Streamer", 3, 3, 3, typeof(StreamerGunner), typeof(StreamerAction)));
+		Slots(theSlots, 12, () => {
+			var aPeekaboo = Enemy("Peekaboo", 3, 3, 1.5f, typeof(PeekabooMotor), typeof(PeekabooGunner));
+			Add<Rigidbody>(aPeekaboo);
+			return aPeekaboo;
+		});
+
+		var aPlankton = Enemy("Plankton", 2, 1, 0, typeof(PlanktonMotor), typeof(Rigidbody));
+		aPlankton.GetComponent<PlanktonMotor>().itsSpeed = 2;
+		aPlankton.GetComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 1);
+		// Its plankton start inside its box, so it counts as a flier (type 2) that they ignore.
+		Slots(theSlots, 14, () => {
+			var aSprinkler = Enemy("Sprinkler", 2, 3, 3, typeof(SprinklerAction));
+			aSprinkler.GetComponent<SprinklerAction>().itsPlankton = aPlankton;
+			return aSprinkler;
+		});
+
+		var aLauncher = Enemy("Launcher", 3, 5, 4, typeof(LauncherAction)).GetComponent<LauncherAction>();
+		aLauncher.itsMayfly0 = Prefab("Mayfly0");
+		Add<Renderer>(aLauncher.itsMayfly0);
+		aLauncher.itsMayfly1 = Prefab("Mayfly1");
+		Add<BoxCollider>(aLauncher.itsMayfly1).size = new Vector3(0.4f, 0.4f, 1);
+		Add<CollisionActionA>(aLauncher.itsMayfly1).itsType = 2;
+		Add<Renderer>(Child(aLauncher.itsMayfly1, "FacePlaneHub", Vector3.zero));
+		aLauncher.itsMayfly3 = Enemy("Mayfly", 2, 1, 0, typeof(MayflyMotor), typeof(Rigidbody));
+		aLauncher.itsMayfly3.GetComponent<MayflyMotor>().itsSpeed = 3;
+		aLauncher.itsMayfly3.GetComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 1);
+		theSlots[16] = aLauncher.gameObject;
+
+		theSlots[18] = Enemy("BackCannon", 3, 3, 2, typeof(TriCannonGunner), typeof(BackCannonAction));
+		theSlots[18].transform.localRotation = Quaternion.Euler(0, 180, 0);
+		// A hazard without a box: the craft flies into it.
+		theSlots[20] = Prefab("Hazard");
+		Add<CollisionActionX>(theSlots[20]);
+		Add<Renderer>(theSlots[20]);
+
+		Slots(theSlots, 44, () => Enemy("BossSidekick", 4, 5, 1.5f, typeof(BossSidekickAction), typeof(BossSidekickGunner)));
+		Slots(theSlots, 46, () => Enemy("BossCovering", 4, 5, 1.5f, typeof(BossCoveringAction), typeof(BossCoveringGunner)));
+		Slots(theSlots, 48, () => Enemy("BossShield", 0, 1, 0, typeof(BossShieldAction)));
+
+		var aBossExplosion = Prefab("BossExplosion");
+		Add<ExplosionAction>(aBossExplosion).itsSize = 2;
+		Add<AudioSource>(aBossExplosion);
+		var aAfterShock = Add<ResuscitationController>(aBossExplosion);
+		aAfterShock.itsObject = itsExplosion;
+		aAfterShock.itsDelay = 0.5f;
+		var aShell = Enemy("BossShell", 4, 15, 0, typeof(BossShellMotor), typeof(BossShellGunner), typeof(Rigidbody));
+		aShell.GetComponent<BoxCollider>().size = new Vector3(1.6f, 2.2f, 1);
+		aShell.GetComponent<BossShellGunner>().itsInterval = new[] { 2f, 3f, 3f };
+		Slots(theSlots, 50, () => {
+			var aKernel = Enemy("BossKernelPrefab", 4, 10, 0, typeof(BossKernelAction));
+			aKernel.GetComponent<BoxCollider>().size = new Vector3(0.8f, 0.8f, 1);
+			aKernel.GetComponent<BossKernelAction>().itsShell = aShell;
+			aKernel.GetComponent<BossKernelAction>().itsExplosion = aBossExplosion;
+			Add<Renderer>(Child(aKernel, "FacePlane1", Vector3.zero));
+			Add<Renderer>(Child(aKernel, "FacePlane2", Vector3.zero)).enabled = false;
+			return aKernel;
+		});
 	}
 
 	/// <summary>Runs one input line: "[seconds] [key ...]" holds the keys that long (no number:
@@ -186,11 +290,11 @@ public static class Game
 				foreach (var aParticle in aEmitter.particles) aCells[((int)Math.Round(aParticle.position.x), (int)Math.Round(aParticle.position.y))] = '*';
 			}
 			foreach (Collider aCollider in UnityEngine.Object.FindObjectsOfType(typeof(Collider))) {
-				if (!aCollider.enabled) continue;
-				for (var y = aCenterY + 6; aCenterY - 6 <= y; y--) {
-					for (var x = aCenterX - 8; x <= aCenterX + 8; x++) {
-						if (aCollider.bounds.Contains(new Vector3(x, y, 0))) aCells[(x, y)] = aCollider.gameObject.name[0];
-					}
+				var aMin = aCollider.bounds.min;
+				var aMax = aCollider.bounds.max;
+				if (!aCollider.enabled || 0 < aMin.z || aMax.z < 0) continue;
+				for (var y = (int)Math.Round(aMin.y + 0.49f); y <= (int)Math.Round(aMax.y - 0.49f); y++) {
+					for (var x = (int)Math.Round(aMin.x + 0.49f); x <= (int)Math.Round(aMax.x - 0.49f); x++) aCells[(x, y)] = aCollider.gameObject.name[0];
 				}
 			}
 			for (var y = aCenterY + 6; aCenterY - 6 <= y; y--) {

@@ -33,7 +33,7 @@ public class MayflyMotor : MonoBehaviour
 			theAmbition = Vector3.zero;
 			theAmbition.x = -itsSpeed;
 			theAmbition.y = Mathf.Cos((Time.time - itsStartTime) * 7.0f) * itsSpeedAmp;
-			itsRigidbody.AddForce((Vector3.zero - itsRigidbody.velocity) * 10.0f);
+			itsRigidbody.AddForce((theAmbition - itsRigidbody.velocity) * 10.0f);
 		} else {
 		}
 	}

@@ -46,8 +46,21 @@ static class Play
 		Game.player.GetComponent<MenuManager>().itsScenary[1] = new TextAsset("01Test\n" + string.Join("\n", theRows) + "\n");
 	}
 
+	/// <summary>A stage open on all sides but the field's border, with only the given row at
+	/// y 16 (x 0 is its first character).</summary>
+	public static void Line(string theRow)
+	{
+		var aRows = new string[17];
+		for (var i = 0; i < 17; i++) aRows[i] = "........................................";
+		aRows[15] = theRow;
+		Stage(aRows);
+	}
+
 	/// <summary>Stage 1 started from the menu, the craft deployed and under control.</summary>
 	public static string ToPlay() { return Keys("1.2", "space", "2.0"); }
+
+	/// <summary>Gives the craft's prefab that much life, before it is deployed.</summary>
+	public static void ShipLife(int theLife) { Game.player.GetComponent<GamePlayerController>().itsIronCicada.GetComponent<IronCicadaMotor>().itsMaxLife = theLife; }
 
 	public static GameObject ship { get { return GameObject.Find("Ship(Clone)"); } }
 
@@ -55,6 +68,20 @@ static class Play
 
 	/// <summary>From the start to the menu, with the stage list showing.</summary>
 	public static string ToMenu() { return Keys("1.2"); }
+
+	/// <summary>Flies the craft to 5 left of the object (its shots reach 8), then fires until
+	/// the object is gone.</summary>
+	public static void ShootDown(string theName)
+	{
+		for (var i = 0; i < 150 && GameObject.Find(theName); i++) {
+			var aGap = GameObject.Find(theName).transform.position - new Vector3(5, 0, 0) - Play.ship.transform.position;
+			var aKeys = ((aGap.x < -0.3f) ? " left" : (0.3f < aGap.x) ? " right" : "") + ((aGap.y < -0.2f) ? " down" : (0.2f < aGap.y) ? " up" : "");
+			Play.Keys((aKeys.Length == 0) ? "space" : "0.05" + aKeys, "0.05");
+		}
+		Assert.Null(GameObject.Find(theName));
+	}
+
+	public static int Score() { return int.Parse(Damage()); }
 
 	public static T Get<T>(string theObject) where T : Component { return GameObject.Find(theObject).GetComponent<T>(); }
 }

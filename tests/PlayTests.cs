@@ -10,8 +10,6 @@ public class PlayTests
 		Play.Stage("..........", "..........", "..........", ".0........", "..........", "..........", "..........", "1111111111");
 	}
 
-	static int Score() { return int.Parse(Play.Damage()); }
-
 	[Fact]
 	public void SpaceInMenuBuildsStageAndDeploysCraftAtStartCell()
 	{
@@ -45,12 +43,12 @@ public class PlayTests
 		Play.ToPlay();
 		Play.Keys("1.0 down");
 		Assert.Equal(24.75f, Play.ship.transform.position.y, 3);
-		var aScore = Score();
+		var aScore = Play.Score();
 		Assert.InRange(aScore, 1, 3);
 		Play.Keys("1.0 down");
-		Assert.Equal(aScore + 4, Score());
+		Assert.Equal(aScore + 4, Play.Score());
 		Play.Keys("0.3 up", "1.0 down");
-		Assert.InRange(Score(), aScore + 6, aScore + 8);
+		Assert.InRange(Play.Score(), aScore + 6, aScore + 8);
 	}
 
 	[Fact]
@@ -80,12 +78,12 @@ public class PlayTests
 			aSlave.CollisionOccured(aType);
 			Play.Keys("");
 			aScore += aDamage[aType];
-			Assert.Equal(aScore, Score());
+			Assert.Equal(aScore, Play.Score());
 		}
 		aSlave.CollisionOccured(6);
 		Play.Keys("");
 		// 145 more, then the final loss: 50 life + 120 overkill - 30 for the time alive.
-		Assert.Equal(aScore + 145 + 140, Score());
+		Assert.Equal(aScore + 145 + 140, Play.Score());
 		Assert.Null(Play.ship);
 		Assert.NotNull(GameObject.Find("Explosion(Clone)"));
 		Play.Keys("1.5");

@@ -13,6 +13,7 @@ namespace UnityEngine
 			public Matrix4x4 matrix;
 			public Rect rect;
 			public string text;
+			public GUIStyle style;
 			public Texture texture;
 		}
 
@@ -23,7 +24,7 @@ namespace UnityEngine
 
 		public static void Label(Rect thePosition, string theText, GUIStyle theStyle)
 		{
-			draws.Add(new Draw { matrix = matrix, rect = thePosition, text = theText });
+			draws.Add(new Draw { matrix = matrix, rect = thePosition, text = theText, style = theStyle });
 		}
 
 		public static void DrawTexture(Rect thePosition, Texture theTexture)
@@ -32,7 +33,11 @@ namespace UnityEngine
 		}
 	}
 
-	public class GUIStyle { }
+	/// <summary>Only its name; nothing is drawn.</summary>
+	public class GUIStyle
+	{
+		public string name = string.Empty;
+	}
 
 	public class Texture : Object { }
 
