@@ -49,7 +49,9 @@ public class BossTests
 		Assert.True(aKernel.Find("FacePlane2").renderer.enabled);
 		Assert.NotNull(GameObject.Find("BossCovering(Clone)"));
 		Play.ShootDown("BossKernelPrefab(Clone)");
+		var aBlast = GameObject.Find("BossExplosion(Clone)").transform.position;
 		Assert.Contains("Game cleard.", Play.Keys("1.0"));
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType(typeof(ExplosionAction)).Cast<ExplosionAction>(), aAfterShock => aAfterShock.gameObject.name == "Explosion(Clone)" && aAfterShock.transform.position.Equals(aBlast));
 		Assert.Null(GameObject.Find("BossCovering(Clone)"));
 		Assert.Null(GameObject.Find("BossSidekick(Clone)"));
 		Assert.Contains("170,185 ◆", Play.Keys("1.5"));

@@ -142,4 +142,18 @@ public class EnemyTests
 		Play.Keys("0.1");
 		Assert.True(290 <= Play.Score());
 	}
+
+	[Theory]
+	[InlineData(1)]
+	[InlineData(2)]
+	public void StagesHoldTheirEnemiesAndTheBoss(int theStage)
+	{
+		Play.Start();
+		Play.Keys("1.2", theStage.ToString(), "space", "1.0");
+		var aKinds = (theStage == 1)
+			? new[] { typeof(TriCannonAction), typeof(MiniCannonAction), typeof(MultiCannonAction), typeof(ArreyCannonAction), typeof(SniperAction), typeof(StreamerAction), typeof(PeekabooMotor), typeof(SprinklerAction), typeof(LauncherAction), typeof(BackCannonAction), typeof(CollisionActionX), typeof(BossSidekickAction), typeof(BossCoveringAction), typeof(BossShieldAction), typeof(BossKernelAction) }
+			: new[] { typeof(TriCannonAction), typeof(SniperAction), typeof(MultiCannonAction), typeof(BossShieldAction), typeof(BossCoveringAction), typeof(BossKernelAction) };
+		foreach (var aKind in aKinds) Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType(aKind));
+		Assert.Equal(theStage == 1 ? 95 : 36, ((BossKernelAction)UnityEngine.Object.FindObjectsOfType(typeof(BossKernelAction))[0]).transform.position.x);
+	}
 }

@@ -81,7 +81,7 @@ namespace UnityEngine
 
 		public static Quaternion Euler(Vector3 theAngles) { return Euler(theAngles.x, theAngles.y, theAngles.z); }
 
-		public Quaternion inverse { get { return new Quaternion(-x, -y, -z, w); } }
+		internal Quaternion inverse { get { return new Quaternion(-x, -y, -z, w); } }
 
 		/// <summary>Angles in degrees, each 0 to 360, that Euler turns back into this rotation.</summary>
 		public Vector3 eulerAngles {

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: the object model (Object, GameObject, Component, Behaviour,
 // MonoBehaviour) and the coroutine yields. Leaves out layers, active flags, hide flags and
-// serialization; Instantiate copies public fields only.
+// serialization; Instantiate copies public fields only, and only GameObjects are instantiated or
+// destroyed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,16 +18,16 @@ namespace UnityEngine
 		/// <summary>False for null and for a destroyed object.</summary>
 		public static implicit operator bool(Object theObject) { return theObject != null && !theObject.isDestroyed; }
 
-		/// <summary>Clones a GameObject (or a component's GameObject) with its children, and wakes the clone.</summary>
+		/// <summary>Clones a GameObject with its children, and wakes the clone.</summary>
 		public static Object Instantiate(Object theOriginal)
 		{
-			var aSource = (theOriginal is Component) ? ((Component)theOriginal).gameObject : (GameObject)theOriginal;
-			return Instantiate(theOriginal, aSource.transform.position, aSource.transform.rotation);
+			var aSource = ((GameObject)theOriginal).transform;
+			return Instantiate(theOriginal, aSource.position, aSource.rotation);
 		}
 
 		public static Object Instantiate(Object theOriginal, Vector3 thePosition, Quaternion theRotation)
 		{
-			var aSource = (theOriginal is Component) ? ((Component)theOriginal).gameObject : (GameObject)theOriginal;
+			var aSource = (GameObject)theOriginal;
 			var aMap = new Dictionary<object, object>();
 			var aClone = CloneTree(aSource, null, aMap);
 			aClone.name = aSource.name + "(Clone)";
@@ -42,7 +43,7 @@ namespace UnityEngine
 				}
 			}
 			Engine.Awaken(aClone);
-			return (theOriginal is Component) ? (Object)aMap[theOriginal] : aClone;
+			return aClone;
 		}
 
 		static GameObject CloneTree(GameObject theSource, Transform theParent, Dictionary<object, object> theMap)
@@ -60,10 +61,10 @@ namespace UnityEngine
 			return aClone;
 		}
 
-		/// <summary>Deferred to the end of the frame; a GameObject takes its children along.</summary>
+		/// <summary>Deferred to the end of the frame; the object takes its children along.</summary>
 		public static void Destroy(Object theObject)
 		{
-			if (theObject) Engine.RequestDestroy(theObject);
+			if (theObject) Engine.RequestDestroy((GameObject)theObject);
 		}
 
 		public static Object[] FindObjectsOfType(Type theType)
