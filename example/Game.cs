@@ -114,7 +114,7 @@ public static class Game
 		var aShip = Prefab("Ship");
 		var aMotor = Add<IronCicadaMotor>(aShip);
 		aMotor.itsSpeed = 6;
-		aMotor.itsMaxLife = 50;
+		aMotor.itsMaxLife = 100;
 		Add<IronCicadaGunner>(aShip);
 		Add<BoxCollider>(aShip).size = new Vector3(0.8f, 0.5f, 1);
 		aShip.collider.enabled = false;

@@ -82,7 +82,7 @@ public class PlayTests
 		}
 		aSlave.CollisionOccured(6);
 		Play.Keys("");
-		// 145 more, then the final loss: 50 life + 120 overkill - 30 for the time alive.
+		// 145 more, then the final loss: 100 life + 70 overkill - 30 for the time alive.
 		Assert.Equal(aScore + 145 + 140, Play.Score());
 		Assert.Null(Play.ship);
 		Assert.NotNull(GameObject.Find("Explosion(Clone)"));
