@@ -107,8 +107,9 @@ namespace UnityEngine
 						aMoved.center = aStart.center + Axis(aAxis, aMove);
 						var isStopped = false;
 						foreach (var aOther in aColliders) {
-							if (aOther == aOwn || aOther.body == aBody || Overlaps(aStart, aOther.bounds) || !Overlaps(aMoved, aOther.bounds)) continue;
-							var aGap = (aMove > 0) ? Get(aOther.bounds.min, aAxis) - Get(aStart.max, aAxis) : Get(aOther.bounds.max, aAxis) - Get(aStart.min, aAxis);
+							var aBox = aOther.bounds;
+							if (aOther == aOwn || aOther.body == aBody || Overlaps(aStart, aBox) || !Overlaps(aMoved, aBox)) continue;
+							var aGap = (aMove > 0) ? Get(aBox.min, aAxis) - Get(aStart.max, aAxis) : Get(aBox.max, aAxis) - Get(aStart.min, aAxis);
 							aMove = (aMove > 0) ? Math.Max(0, Math.Min(aMove, aGap)) : Math.Min(0, Math.Max(aMove, aGap));
 							aTouched[Key(aOwn, aOther)] = (aOwn, aOther);
 							isStopped = true;
@@ -125,8 +126,9 @@ namespace UnityEngine
 				var aBody = aComponent as Rigidbody;
 				var aOwn = (aBody == null) ? null : aBody.GetComponent<Collider>();
 				if (!aOwn || !aOwn.enabled) continue;
+				var aOwnBox = aOwn.bounds;
 				foreach (var aOther in aColliders) {
-					if (aOther != aOwn && aOther.body != aBody && Overlaps(aOwn.bounds, aOther.bounds)) aTouched[Key(aOwn, aOther)] = (aOwn, aOther);
+					if (aOther != aOwn && aOther.body != aBody && Overlaps(aOwnBox, aOther.bounds)) aTouched[Key(aOwn, aOther)] = (aOwn, aOther);
 				}
 			}
 			var aLast = itsContacts;
