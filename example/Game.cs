@@ -276,8 +276,9 @@ public static class Game
 	}
 
 	/// <summary>What the last frame showed: the 17 x 13 cells around the main camera, top row
-	/// first (a collider's object by its first letter, * a particle, . empty), then one line per
-	/// GUI draw, "x,y text" or "x,y [texture]", at its top-left on the screen.</summary>
+	/// first (a collider's object by its first letter on the cells it covers and the cell of its
+	/// centre, * a particle, . empty), then one line per GUI draw, "x,y text" or "x,y [texture]",
+	/// at its top-left on the screen.</summary>
 	public static string Screen()
 	{
 		var aText = new StringBuilder();
@@ -296,6 +297,7 @@ public static class Game
 				for (var y = (int)Math.Round(aMin.y + 0.49f); y <= (int)Math.Round(aMax.y - 0.49f); y++) {
 					for (var x = (int)Math.Round(aMin.x + 0.49f); x <= (int)Math.Round(aMax.x - 0.49f); x++) aCells[(x, y)] = aCollider.gameObject.name[0];
 				}
+				aCells[((int)Math.Round(aCollider.bounds.center.x), (int)Math.Round(aCollider.bounds.center.y))] = aCollider.gameObject.name[0];
 			}
 			for (var y = aCenterY + 6; aCenterY - 6 <= y; y--) {
 				for (var x = aCenterX - 8; x <= aCenterX + 8; x++) aText.Append(aCells.TryGetValue((x, y), out var aCell) ? aCell : '.');

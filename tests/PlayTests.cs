@@ -34,6 +34,10 @@ public class PlayTests
 		Assert.InRange(aPosition.x, 3.5f, 4.2f);
 		Assert.InRange(aPosition.y, 30.7f, 31.2f);
 		Assert.Equal(aPosition, Game.player.transform.position);
+		// Between two cells the craft's box covers none whole; the view still shows it at its centre.
+		Play.Keys("0.1 down");
+		Assert.InRange(Play.ship.transform.position.y, 30.3f, 30.5f);
+		Assert.Equal('S', Game.Screen().Split('\n')[6][8]);
 	}
 
 	[Fact]
