@@ -149,7 +149,7 @@ public class EnemyTests
 	public void StagesHoldTheirEnemiesAndTheBoss(int theStage)
 	{
 		Play.Start();
-		Play.Keys("1.2", theStage.ToString(), "space", "1.0");
+		Play.Keys("1.2", theStage.ToString(), "space", "15.0");
 		var aKinds = (theStage == 1)
 			? new[] { typeof(TriCannonAction), typeof(MiniCannonAction), typeof(MultiCannonAction), typeof(ArreyCannonAction), typeof(SniperAction), typeof(StreamerAction), typeof(PeekabooMotor), typeof(SprinklerAction), typeof(LauncherAction), typeof(BackCannonAction), typeof(CollisionActionX), typeof(BossSidekickAction), typeof(BossCoveringAction), typeof(BossShieldAction), typeof(BossKernelAction) }
 			: new[] { typeof(TriCannonAction), typeof(SniperAction), typeof(MultiCannonAction), typeof(BossShieldAction), typeof(BossCoveringAction), typeof(BossKernelAction) };
