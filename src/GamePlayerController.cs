@@ -109,9 +109,8 @@ public class GamePlayerController : MonoBehaviour
 	}
 	
 	public IEnumerator GameClear() {
-		// Runs from any active phase, including 9, so a clear during an abort transition also goes
-		// through.
-		if (0 < itsPlayerPhase) {
+		// Runs from phases 1 and 2 only, so a clear during an abort transition is ignored.
+		if (0 < itsPlayerPhase && 9 > itsPlayerPhase) {
 			itsPlayerPhase = 9;
 			itsScoreManager.GameExit(true);
 			itsMaskPlane.MaskOn();

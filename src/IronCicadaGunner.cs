@@ -101,7 +101,7 @@ public class IronCicadaGunner : MonoBehaviour
 		var position = Vector3.zero;
 		// Holding nothing on "Void" and being past the hold time are both required; the first
 		// check keeps a shot from firing on the same frame as a spawn.
-		if (itsHoldTime < Time.time && !Input.GetButtonDown("Void")) {
+		if (itsHoldTime < Time.time && !Input.GetButton("Void")) {
 			if (Input.GetButtonDown("Fire1")) {
 				itsAudio.PlayOneShot(itsFire1SoundClip, itsFire1SoundVolume);
 
