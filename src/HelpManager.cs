@@ -62,7 +62,6 @@ public class HelpManager : MonoBehaviour
 
 	public virtual void Update()
 	{
-		int num = default(int);
 		// Holding "Void" suppresses every help input, including leaving the help screen.
 		if (!isHelpActive || Input.GetButton("Void"))
 		{
@@ -75,27 +74,26 @@ public class HelpManager : MonoBehaviour
 		}
 		else
 		{
-			if (!(0 < itsPageCount))
+			if (itsPageCount < 1)
 			{
 				return;
 			}
-			num = 0;
+			int key = 0;
 			// Key n shows page n - 1, so key 0 sets the page to -1 and shows the poster. The loop
 			// stops at itsPageCount, so keys above the page count do nothing.
-			while (num <= itsPageCount)
+			while (key <= itsPageCount)
 			{
-				if (Input.GetButtonDown(itsKeyTable[num]) && num != checked(itsCurrentPage + 1))
+				if (Input.GetButtonDown(itsKeyTable[key]) && key != itsCurrentPage + 1)
 				{
-					itsCurrentPage = checked(num - 1);
+					itsCurrentPage = key - 1;
 				}
-				num = checked(num + 1);
+				key++;
 			}
 		}
 	}
 
 	public virtual void OnGUI()
 	{
-		int num = default(int);
 		if (isHelpActive)
 		{
 			GUI.matrix = itsGuiMatrix;
@@ -108,18 +106,18 @@ public class HelpManager : MonoBehaviour
 				GUI.DrawTexture(new Rect(144f, 128f, 512f, 256f), itsPosterPicture);
 			}
 			GUI.Label(new Rect(190f, 480f, 50f, 24f), "page:", itsPageLgStyle);
-			num = 1;
-			while (num <= itsPageCount)
+			int page = 1;
+			while (page <= itsPageCount)
 			{
-				if (num == checked(itsCurrentPage + 1))
+				if (page == itsCurrentPage + 1)
 				{
-					GUI.Label(new Rect((float)checked(220 + num * 25), 482f, 25f, 24f), num.ToString(), itsPageLgStyle);
+					GUI.Label(new Rect(220 + page * 25, 482f, 25f, 24f), page.ToString(), itsPageLgStyle);
 				}
 				else
 				{
-					GUI.Label(new Rect((float)checked(220 + num * 25), 483f, 25f, 24f), num.ToString(), itsPageStStyle);
+					GUI.Label(new Rect(220 + page * 25, 483f, 25f, 24f), page.ToString(), itsPageStStyle);
 				}
-				num = checked(num + 1);
+				page++;
 			}
 			GUI.DrawTexture(new Rect(150f, 514f, 500f, 60f), itsHelpGuidePicture);
 			GUI.Label(new Rect(160f, 530f, 500f, 20f), "数字キーで表示ページを選ぶ。", itsGuideStyle);
@@ -133,7 +131,6 @@ public class HelpManager : MonoBehaviour
 	/// </summary>
 	public virtual void HelpStart()
 	{
-		int num = default(int);
 		if (itsPageCount < 1)
 		{
 			// The count is capped at 9 because only keys 1 to 9 pick pages.
@@ -141,11 +138,11 @@ public class HelpManager : MonoBehaviour
 			if (0 < itsPageCount)
 			{
 				itsHelpString = new string[itsPageCount];
-				num = 0;
-				while (num < itsPageCount)
+				int page = 0;
+				while (page < itsPageCount)
 				{
-					itsHelpString[num] = itsHelpText[num].text;
-					num = checked(num + 1);
+					itsHelpString[page] = itsHelpText[page].text;
+					page++;
 				}
 			}
 			itsCurrentPage = 0;

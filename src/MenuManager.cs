@@ -81,32 +81,31 @@ public class MenuManager : MonoBehaviour
 
 	public virtual IEnumerator Start()
 	{
-		int num = default(int);
 		itsObjectsGenerator = GameObject.Find("FieldObjects").GetComponent<FieldObjectsGenerator>();
 		itsScenaryCount = Mathf.Min(itsScenary.Length, 10);
 		itsScenaryData = new string[10];
 		itsScenaryName = new string[10];
 		itsDisplayName = new string[10];
-		num = 0;
-		while (num < itsScenaryCount)
+		int stage = 0;
+		while (stage < itsScenaryCount)
 		{
-			itsScenaryData[num] = itsScenary[num].text;
+			itsScenaryData[stage] = itsScenary[stage].text;
 			// The name is the first whitespace-separated token of the layout. Its first two
 			// characters are dropped for display, so a name shorter than 2 characters throws.
-			itsScenaryName[num] = itsScenaryData[num].Split(new char[0])[0];
-			itsDisplayName[num] = num.ToString() + " " + itsScenaryName[num].Substring(2);
-			num = checked(num + 1);
+			itsScenaryName[stage] = itsScenaryData[stage].Split(new char[0])[0];
+			itsDisplayName[stage] = stage.ToString() + " " + itsScenaryName[stage].Substring(2);
+			stage++;
 		}
 		// Unused slots are filled so that the arrays indexed up to 9 never hold null.
 		if (itsScenaryCount < 10)
 		{
-			num = itsScenaryCount;
-			while (num < 10)
+			stage = itsScenaryCount;
+			while (stage < 10)
 			{
-				itsScenaryData[num] = string.Empty;
-				itsScenaryName[num] = string.Empty;
-				itsDisplayName[num] = "=====";
-				num = checked(num + 1);
+				itsScenaryData[stage] = string.Empty;
+				itsScenaryName[stage] = string.Empty;
+				itsDisplayName[stage] = "=====";
+				stage++;
 			}
 		}
 		itsVersionString = itsVersionText.text;
@@ -118,14 +117,13 @@ public class MenuManager : MonoBehaviour
 
 	public virtual void Update()
 	{
-		int num = default(int);
 		switch (itsMenuPhase)
 		{
 		// Phase 1 lasts a single frame because MenuAction sets phase 2 before its first yield.
 		case 1:
 			itsObjectsGenerator.FieldClear();
 			itsScoreManager.MenuEnter();
-			if ((bool)itsGameMonitorObject)
+			if (itsGameMonitorObject)
 			{
 				itsGameMonitorObject.GetComponent<PerformanceMonitor>().GameEnd();
 			}
@@ -135,17 +133,17 @@ public class MenuManager : MonoBehaviour
 		{
 			if (!Input.GetButtonDown("Void"))
 			{
-				num = 0;
-				while (num < itsScenaryCount)
+				int stage = 0;
+				while (stage < itsScenaryCount)
 				{
 					// Only stages that are loaded can be picked. Key 0 can select stage 0, but the
 					// menu list draws only entries 1 to 9.
-					if (Input.GetButtonDown(itsKeyTable[num]) && num != itsGameId)
+					if (Input.GetButtonDown(itsKeyTable[stage]) && stage != itsGameId)
 					{
-						itsGameId = num;
+						itsGameId = stage;
 						itsScoreManager.MenuChange(itsGameId, itsScenaryName[itsGameId]);
 					}
-					num = checked(num + 1);
+					stage++;
 				}
 				if (Input.GetButtonDown("Fire1"))
 				{
@@ -180,7 +178,6 @@ public class MenuManager : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		int num = default(int);
 		GUI.matrix = itsGuiMatrix;
 		switch (itsMenuPhase)
 		{
@@ -196,23 +193,23 @@ public class MenuManager : MonoBehaviour
 			GUI.Label(new Rect(500f, 150f, 125f, 20f), itsVersionString, itsVersionStyle);
 			// The list starts at 1, so stage 0 is never drawn. The listing shows while selecting
 			// and while a choice is pending.
-			num = 1;
-			while (num < 10)
+			int stage = 1;
+			while (stage < 10)
 			{
-				if (num == itsGameId)
+				if (stage == itsGameId)
 				{
-					GUI.Label(new Rect(170f, (float)checked(150 + num * 35), 30f, 32f), "◆", itsHighlightStyle);
-					GUI.Label(new Rect(200f, (float)checked(150 + num * 35), 220f, 32f), itsDisplayName[num], itsHighlightStyle);
+					GUI.Label(new Rect(170f, 150 + stage * 35, 30f, 32f), "◆", itsHighlightStyle);
+					GUI.Label(new Rect(200f, 150 + stage * 35, 220f, 32f), itsDisplayName[stage], itsHighlightStyle);
 				}
-				else if (num < itsScenaryCount)
+				else if (stage < itsScenaryCount)
 				{
-					GUI.Label(new Rect(200f, (float)checked(150 + num * 35), 220f, 32f), itsDisplayName[num], itsMenuStyle);
+					GUI.Label(new Rect(200f, 150 + stage * 35, 220f, 32f), itsDisplayName[stage], itsMenuStyle);
 				}
 				else
 				{
-					GUI.Label(new Rect(200f, (float)checked(150 + num * 35), 220f, 32f), itsDisplayName[num], itsDimmStyle);
+					GUI.Label(new Rect(200f, 150 + stage * 35, 220f, 32f), itsDisplayName[stage], itsDimmStyle);
 				}
-				num = checked(num + 1);
+				stage++;
 			}
 			break;
 		case 9:
@@ -241,14 +238,14 @@ public class MenuManager : MonoBehaviour
 		}
 		yield return new WaitForSeconds(0.2f);
 		// Adding 3 turns choice 3, 4 or 5 into action 6, 7 or 8.
-		itsMenuPhase = checked(itsMenuPhase + 3);
+		itsMenuPhase += 3;
 		itsScoreManager.MenuExit();
 		switch (itsMenuPhase)
 		{
 		case 6:
 			itsObjectsGenerator.FieldGenerate(itsScenaryData[itsGameId]);
 			itsPlayerController.StartCoroutine_Auto(itsPlayerController.GameStart());
-			if ((bool)itsGameMonitorObject)
+			if (itsGameMonitorObject)
 			{
 				itsGameMonitorObject.GetComponent<PerformanceMonitor>().GameStart();
 			}
@@ -259,7 +256,7 @@ public class MenuManager : MonoBehaviour
 			itsMenuPhase = 0;
 			break;
 		case 8:
-			if ((bool)itsGameMonitorObject)
+			if (itsGameMonitorObject)
 			{
 				UnityEngine.Object.Destroy(itsGameMonitorObject);
 			}
