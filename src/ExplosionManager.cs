@@ -35,11 +35,7 @@ public class ExplosionManager : MonoBehaviour
 
 	public virtual void Explosion(Vector3 thePosition, float theSize, Vector2 theBias, bool theCullingMode)
 	{
-		Vector3 vector = default(Vector3);
-		int particleCount = default(int);
-		float particleSize = default(float);
-		bool isVisible = default(bool);
-		int i = default(int);
+		bool isVisible;
 		// With culling on, a burst is emitted only when the player lies in a 28 x 24 box centred
 		// on the blast (±14 in x, ±12 in y).
 		if (theCullingMode)
@@ -54,16 +50,16 @@ public class ExplosionManager : MonoBehaviour
 		{
 			// The count grows with the square of the size. Size 0.5 gives 25 particles and size 2
 			// gives 400.
-			particleCount = Mathf.RoundToInt(theSize * theSize * 100f);
-			particleSize = Mathf.Sqrt(theSize) * UnityEngine.Random.Range(0.12f, 0.18f);
-			i = 0;
+			int particleCount = Mathf.RoundToInt(theSize * theSize * 100f);
+			float particleSize = Mathf.Sqrt(theSize) * UnityEngine.Random.Range(0.12f, 0.18f);
+			int i = 0;
 			while (i < particleCount)
 			{
-				vector = theSize * UnityEngine.Random.insideUnitSphere;
+				Vector3 spread = theSize * UnityEngine.Random.insideUnitSphere;
 				// The bias is added to every particle's velocity, which pushes the whole burst in
 				// one direction.
-				itsEmitter.Emit(thePosition + vector * 0.35f, (vector + (Vector3)theBias) * 1.5f, particleSize, UnityEngine.Random.Range(0.3f, 0.5f), Color.white);
-				i = checked(i + 1);
+				itsEmitter.Emit(thePosition + spread * 0.35f, (spread + (Vector3)theBias) * 1.5f, particleSize, UnityEngine.Random.Range(0.3f, 0.5f), Color.white);
+				i++;
 			}
 		}
 	}

@@ -13,48 +13,44 @@ public class FieldBorderGenerator : MonoBehaviour
 
 	public virtual void Start()
 	{
-		Transform transform = null;
-		int i = default(int);
-		float offset = default(float);
-		transform = this.transform;
 		((GameObject)UnityEngine.Object.Instantiate(itsOutside, new Vector3(-4.5f, -4.5f, 0f), Quaternion.identity)).transform.parent = transform;
 		((GameObject)UnityEngine.Object.Instantiate(itsOutside, new Vector3(-4.5f, 35.5f, 0f), Quaternion.identity)).transform.parent = transform;
 		((GameObject)UnityEngine.Object.Instantiate(itsOutside, new Vector3(131.5f, -4.5f, 0f), Quaternion.identity)).transform.parent = transform;
 		((GameObject)UnityEngine.Object.Instantiate(itsOutside, new Vector3(131.5f, 35.5f, 0f), Quaternion.identity)).transform.parent = transform;
-		i = 0;
+		int i = 0;
 		while (i < 4)
 		{
 			// Side pieces are spaced 8 apart starting at 3.5, so y runs 3.5, 11.5, 19.5, 27.5 and
 			// covers the 32-cell height.
-			offset = 3.5f + (float)(i * 8);
+			float offset = 3.5f + i * 8;
 			((GameObject)UnityEngine.Object.Instantiate(itsOutside, new Vector3(-5.5f, offset, 0f), Quaternion.identity)).transform.parent = transform;
 			((GameObject)UnityEngine.Object.Instantiate(itsOutside, new Vector3(132.5f, offset, 0f), Quaternion.identity)).transform.parent = transform;
-			i = checked(i + 1);
+			i++;
 		}
 		i = 0;
 		while (i < 16)
 		{
 			// Sixteen pieces at 3.5 to 123.5 cover the 128-cell width.
-			offset = 3.5f + (float)(i * 8);
+			float offset = 3.5f + i * 8;
 			((GameObject)UnityEngine.Object.Instantiate(itsOutside, new Vector3(offset, -5.5f, 0f), Quaternion.identity)).transform.parent = transform;
 			((GameObject)UnityEngine.Object.Instantiate(itsOutside, new Vector3(offset, 36.5f, 0f), Quaternion.identity)).transform.parent = transform;
-			i = checked(i + 1);
+			i++;
 		}
 		i = 0;
 		// Solid blocks occupy the ring of cells just outside the field: x = -1 and x = 128, y = -1
 		// and y = 32.
 		while (i < 32)
 		{
-			((GameObject)UnityEngine.Object.Instantiate(itsBlock, new Vector3(-1f, (float)i, 0f), Quaternion.identity)).transform.parent = transform;
-			((GameObject)UnityEngine.Object.Instantiate(itsBlock, new Vector3(128f, (float)i, 0f), Quaternion.identity)).transform.parent = transform;
-			i = checked(i + 1);
+			((GameObject)UnityEngine.Object.Instantiate(itsBlock, new Vector3(-1f, i, 0f), Quaternion.identity)).transform.parent = transform;
+			((GameObject)UnityEngine.Object.Instantiate(itsBlock, new Vector3(128f, i, 0f), Quaternion.identity)).transform.parent = transform;
+			i++;
 		}
 		i = 0;
 		while (i < 128)
 		{
-			((GameObject)UnityEngine.Object.Instantiate(itsBlock, new Vector3((float)i, -1f, 0f), Quaternion.identity)).transform.parent = transform;
-			((GameObject)UnityEngine.Object.Instantiate(itsBlock, new Vector3((float)i, 32f, 0f), Quaternion.identity)).transform.parent = transform;
-			i = checked(i + 1);
+			((GameObject)UnityEngine.Object.Instantiate(itsBlock, new Vector3(i, -1f, 0f), Quaternion.identity)).transform.parent = transform;
+			((GameObject)UnityEngine.Object.Instantiate(itsBlock, new Vector3(i, 32f, 0f), Quaternion.identity)).transform.parent = transform;
+			i++;
 		}
 	}
 }

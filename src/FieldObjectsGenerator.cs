@@ -35,53 +35,43 @@ public class FieldObjectsGenerator : MonoBehaviour
 	/// </summary>
 	public virtual void FieldGenerate(string theScenary)
 	{
-		string[] lines = null;
-		Transform transform = null;
-		int row = default(int);
-		int column = default(int);
-		int rowCount = default(int);
-		int columnCount = default(int);
-		int fieldY = default(int);
-		GameObject prefab = null;
-		string objectKey = null;
-		Vector2 startPosition = default(Vector2);
-		startPosition = Vector2.zero;
-		lines = theScenary.Split(new char[0]);
+		Vector2 startPosition = Vector2.zero;
+		string[] lines = theScenary.Split(new char[0]);
 		itsHub = new GameObject("FieldObjectsHub");
-		transform = itsHub.transform;
-		transform.parent = itsTransform;
+		Transform hubTransform = itsHub.transform;
+		hubTransform.parent = itsTransform;
 		// Rows 1 to 32 are read and the last split element is never read. Row 1 maps to y = 31, so
 		// the text's top line becomes the top of the field. Columns beyond 128 are ignored.
-		rowCount = Mathf.Min(checked(lines.Length - 1), 33);
-		row = 1;
+		int rowCount = Mathf.Min(lines.Length - 1, 33);
+		int row = 1;
 		while (row < rowCount)
 		{
-			fieldY = checked(32 - row);
-			columnCount = Mathf.Min(lines[row].Length, 128);
-			column = 0;
+			int fieldY = 32 - row;
+			int columnCount = Mathf.Min(lines[row].Length, 128);
+			int column = 0;
 			while (column < columnCount)
 			{
-				objectKey = lines[row].Substring(column, 1);
+				string objectKey = lines[row].Substring(column, 1);
 				// "." leaves a cell empty. "0" marks the player start, and the last "0" read wins.
 				// With no "0", the start stays at (0, 0).
 				if (objectKey != ".")
 				{
 					if (objectKey == "0")
 					{
-						startPosition = new Vector2((float)column, (float)fieldY);
+						startPosition = new Vector2(column, fieldY);
 					}
 					else
 					{
-						prefab = GetPrefab(objectKey);
-						if ((bool)prefab)
+						GameObject prefab = GetPrefab(objectKey);
+						if (prefab)
 						{
-							((GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3((float)column, (float)fieldY, 0f), prefab.transform.rotation)).transform.parent = transform;
+							((GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(column, fieldY, 0f), prefab.transform.rotation)).transform.parent = hubTransform;
 						}
 					}
 				}
-				column = checked(column + 1);
+				column++;
 			}
-			row = checked(row + 1);
+			row++;
 		}
 		itsPlayerController.StartPosition(startPosition);
 	}
@@ -211,11 +201,11 @@ public class FieldObjectsGenerator : MonoBehaviour
 	/// </summary>
 	public virtual void FieldClear()
 	{
-		if ((bool)itsHub)
+		if (itsHub)
 		{
 			UnityEngine.Object.Destroy(itsHub);
 		}
-		if ((bool)itsFieldMisc)
+		if (itsFieldMisc)
 		{
 			itsFieldMisc.BroadcastMessage("FieldClear");
 		}
