@@ -62,7 +62,6 @@ public class GamePlayerController : MonoBehaviour
 	}
 	
 	public void OnGUI() {
-		var aIndex = 0;
 		GUIStyle aStyle = null;
 		//! draw guide
 		if (Time.time < itsGuideTime) {

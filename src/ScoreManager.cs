@@ -137,25 +137,22 @@ public class ScoreManager : MonoBehaviour
 	/// False discards the score.
 	/// </summary>
 	public void GameExit(bool theStatus) {
-		var self_ = this;
-		self_.isGameActive = false;
+		isGameActive = false;
 		if (theStatus) {
-			self_.itsMessageText = "Game cleard.";
-			self_.TestScore();
+			itsMessageText = "Game cleard.";
+			TestScore();
 		}
 		else {
-			self_.itsMessageText = "Game aborted.";
-			self_.itsScore = 99999999;
+			itsMessageText = "Game aborted.";
+			itsScore = 99999999;
 		}
-		self_.itsMessageTime = Time.time + 1.8f;
+		itsMessageTime = Time.time + 1.8f;
 	}
 
 	void TestScore() {
-		var self_ = this;
 		var aIndex = 0;
 		var aTest = false;
 		isRecordCleard = false;
-		aTest = false;
 		// Walks from the worst slot upward. Each record above the score moves down one slot and
 		// the score takes its place. For example, score 40 with records 10, 50, 60 ends as 10, 40,
 		// 50, and itsLastScoreIndex is 1.
@@ -168,7 +165,7 @@ public class ScoreManager : MonoBehaviour
 			}
 		}
 		if (aTest) {
-			self_.SaveRecord();
+			SaveRecord();
 		}
 	}
 	
@@ -181,12 +178,11 @@ public class ScoreManager : MonoBehaviour
 	/// characters, because the first two are dropped for display.
 	/// </summary>
 	public void MenuChange(int theGameId, string theGameName) {
-		var self_ = this;
 		if (theGameId != itsGameId) {
 			itsGameId = theGameId;
 			itsGameName = theGameName;
 			itsDisplayName = theGameName.Substring(2);
-			self_.LoadRecord();
+			LoadRecord();
 		}
 	}
 	
@@ -195,12 +191,10 @@ public class ScoreManager : MonoBehaviour
 	}
 
 	void LoadRecord() {
-		var self_ = this;
 		string aString = null;
 		string[] aArray = null;
-		var aTest = false;
+		var aTest = true;
 		var aIndex = 0;
-		aTest = true;
 		// Clears the list first, so a missing or mismatched entry loads as empty.
 		itsRecords[0] = 99999999;
 		itsRecords[1] = 99999999;
@@ -231,7 +225,7 @@ public class ScoreManager : MonoBehaviour
 		// Rewrites the entry when nothing valid was loaded, so the stored name matches the current
 		// stage.
 		if (aTest) {
-			self_.SaveRecord();
+			SaveRecord();
 		}
 		itsScore = 99999999;
 		itsLastScoreIndex = 7;
