@@ -22,7 +22,6 @@ public class CollisionActionX : MonoBehaviour
 	IEnumerator Start()
 	{
 		RaycastHit[] theHits = null;
-		RaycastHit theHit;
 		CollisionActionA theCollisionAction = null;
 		if(!itsTargetTransform)	itsTargetTransform = GameObject.FindWithTag("Player").transform;	
 		while(true)
@@ -38,9 +37,8 @@ public class CollisionActionX : MonoBehaviour
 					// Casts from 2 units in front of the player through it to find its type 1
 					// collider; the result is cached.
 					theHits = Physics.RaycastAll(itsTargetTransform.position + new Vector3(0, 0, -2), Vector3.forward, 2);
-					foreach(RaycastHit hit in theHits)
+					foreach(RaycastHit theHit in theHits)
 					{
-						theHit = hit;
 						theCollisionAction = theHit.collider.GetComponent<CollisionActionA>();
 						if(theCollisionAction && (theCollisionAction.GetObjectType() == 1))
 						{

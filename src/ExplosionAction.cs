@@ -16,7 +16,7 @@ public class ExplosionAction : MonoBehaviour
 		// Found once and shared by all explosions.
 		if(!itsExplosionManager)	itsExplosionManager = GameObject.Find("ExplosionEmitter").GetComponent<ExplosionManager>();
 		aTransform = transform;
-		itsExplosionManager.Explosion(aTransform.position, itsSize, (Vector2)aTransform.TransformDirection((Vector3)itsBias), true);
+		itsExplosionManager.Explosion(aTransform.position, itsSize, aTransform.TransformDirection(itsBias), true);
 		aAudio = GetComponent<AudioSource>();
 		// Waits for the clip at its pitch, since pitch 2 plays in half the time, plus 0.1 seconds.
 		yield return new WaitForSeconds(((! aAudio) ? 0.0f : aAudio.clip.length / aAudio.pitch) + 0.1f);

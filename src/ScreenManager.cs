@@ -59,9 +59,7 @@ public class ScreenManager : MonoBehaviour
 	public IEnumerator Start()
 	{
 		ScreenManagerCamera[] theScreenManagerCameras = null;
-		ScreenManagerCamera theScreenManagerCamera = null;
 		ScreenManagerGui[] theScreenManagerGuis = null;
-		ScreenManagerGui theScreenManagerGui = null;
 		// Screen size is polled every 0.1 s, and the cameras and GUI are told only when it
 		// changes.
 		while(true) {
@@ -75,16 +73,14 @@ public class ScreenManager : MonoBehaviour
 				//	スクリーン用カメラに変更通知
 				theScreenManagerCameras = (ScreenManagerCamera[])FindObjectsOfType(typeof(ScreenManagerCamera));
 				if (theScreenManagerCameras != null) {
-					foreach(var theElement in theScreenManagerCameras) {
-						theScreenManagerCamera = theElement;
+					foreach(var theScreenManagerCamera in theScreenManagerCameras) {
 						theScreenManagerCamera.ChangeAspect (itsAspectScale);
 					}
 				}
 				//	スクリーン用GUIに変更通知
 				theScreenManagerGuis = (ScreenManagerGui[])FindObjectsOfType(typeof(ScreenManagerGui));
 				if (theScreenManagerGuis != null) {
-					foreach(var theElement in theScreenManagerGuis) {
-						theScreenManagerGui = theElement;
+					foreach(var theScreenManagerGui in theScreenManagerGuis) {
 						theScreenManagerGui.ChangeMatrix ( GetGuiMatrix(Vector2.zero, 1.0f, 0.0f) );
 					}
 				}
@@ -123,9 +119,9 @@ public class ScreenManager : MonoBehaviour
 				itsGuiView = new Vector2(theSize, 1.0f);
 			} else {
 				itsGuiScale = 1.0f * itsCurrentWidth / itsStandardWidth;
-				var theSize2 = itsStandardHeight * itsGuiScale / itsCurrentHeight;
-				itsGuiOffset = new Vector2(0.0f, (1.0f - theSize2) / 2);
-				itsGuiView = new Vector2(1.0f, theSize2);
+				var theSize = itsStandardHeight * itsGuiScale / itsCurrentHeight;
+				itsGuiOffset = new Vector2(0.0f, (1.0f - theSize) / 2);
+				itsGuiView = new Vector2(1.0f, theSize);
 			}
 		}
 	}
