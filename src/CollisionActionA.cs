@@ -41,7 +41,7 @@ public class CollisionActionA : MonoBehaviour
 		itsContactTime += Time.deltaTime;
 		// While contact lasts, the hit repeats once every 0.25 seconds; the remainder carries
 		// over.
-		if(! (0.25f >= itsContactTime))
+		if(0.25f < itsContactTime)
 		{
 			if(itsSlave)
 			{

@@ -26,11 +26,11 @@ public class MaskPlaneController : MonoBehaviour
 	{
 		if (isMaskOn)
 		{
-			if (!(itsMaskAlpha >= 1f))
+			if (itsMaskAlpha < 1f)
 			{
 				itsMaskAlpha += 0.5f * Time.deltaTime;
 				// The alpha is clamped to 1 on the frame it overshoots.
-				if (!(1f >= itsMaskAlpha))
+				if (1f < itsMaskAlpha)
 				{
 					Color color = itsRenderer.material.color;
 					color.a = 1f;
@@ -44,10 +44,10 @@ public class MaskPlaneController : MonoBehaviour
 				}
 			}
 		}
-		else if (!(0f >= itsMaskAlpha))
+		else if (0f < itsMaskAlpha)
 		{
 			itsMaskAlpha -= 2f * Time.deltaTime;
-			if (!(itsMaskAlpha >= 0f))
+			if (itsMaskAlpha < 0f)
 			{
 				Color color = itsRenderer.material.color;
 				color.a = 0f;
