@@ -88,7 +88,7 @@ public class LauncherAction : MonoBehaviour
 		GameObject theInstance = null;
 
 		if (itsPhase < 5) {
-			// move laun
+			// move the launch guide
 			if (itsLaunchGuide.localPosition.y >= -1.00f + (0.25f * itsPhase)) {
 				theInstance = Instantiate(itsMayfly0, itsLaunchGuide.TransformPoint(new Vector3(0, 0.625f - (0.25f * itsPhase), 0)), Quaternion.identity) as GameObject;
 				theInstance.transform.parent = itsLaunchGuide;
@@ -154,7 +154,7 @@ public class LauncherAction : MonoBehaviour
 					itsLaunchIndex = 0;
 				} else {
 				}
-				// move laun
+				// move the launch guide
 				if (itsLaunchCountShort < 5) {
 					itsLaunchGuide.Translate(Vector3.up * Time.deltaTime);
 				} else {

@@ -11,8 +11,8 @@ public class ScreenCapture : MonoBehaviour
 	//	処理用変数
 	private static int			itsCaptureCount;
 	/// <summary>
-	/// The path is a file-name prefix; the frame number and ".png" are appended, so shots land
-	/// beside the folder as "ScreenShot123.png".
+	/// The path is a file-name prefix; the frame number and ".png" are appended, so shots land in
+	/// the Desktop folder as "ScreenShot123.png".
 	/// </summary>
 	private static string itsCapturePath = string.Empty;
 
