@@ -8,7 +8,7 @@ public class BulletManager : MonoBehaviour
 	private Transform		itsPlayerTransform = null;
 	private Vector3			itsPlayerPosition;
 	private Bounds			itsPlayerBounds;
-	private Vector3[]		itsScateTable;
+	private Vector3[]		itsScaleTable;
 
 	void Awake()
 	{
@@ -16,10 +16,10 @@ public class BulletManager : MonoBehaviour
 		// Box of 17 by 13 around the player used for culling; updated every 0.1 seconds, not every
 		// frame.
 		itsPlayerBounds = new Bounds(Vector3.zero, new Vector3(17, 13, 1));
-		itsScateTable = new Vector3[150];
+		itsScaleTable = new Vector3[150];
 		// Shrink factor per lifetime in tenths, e.g. index 9 gives 8.5 / 12.5 = 0.68 in x;
 		// lifetime must stay below 15 seconds or the lookup goes past the table.
-		for(int i = 0; i < 150; i++)	itsScateTable[i] = new Vector3(8.5f / (8.5f + (i + 1) * 0.4f), 6.5f / (6.5f + (i + 1) * 0.4f), 1);
+		for(int i = 0; i < 150; i++)	itsScaleTable[i] = new Vector3(8.5f / (8.5f + (i + 1) * 0.4f), 6.5f / (6.5f + (i + 1) * 0.4f), 1);
 	}
 
 	IEnumerator Start()
@@ -40,8 +40,8 @@ public class BulletManager : MonoBehaviour
 		if(theCulling && (! itsPlayerBounds.Contains(thePosition)))
 		{
 			Vector3 aEnd = thePosition + theVelocity * theEnergy;
-			Vector3 aScate = itsScateTable[Mathf.FloorToInt(theEnergy * 10)];
-			Vector3 aDir = Vector3.Scale(aEnd - itsPlayerPosition, aScate) - (thePosition - itsPlayerPosition);
+			Vector3 aScale = itsScaleTable[Mathf.FloorToInt(theEnergy * 10)];
+			Vector3 aDir = Vector3.Scale(aEnd - itsPlayerPosition, aScale) - (thePosition - itsPlayerPosition);
 			float aDist;
 			if(itsPlayerBounds.IntersectRay(new Ray(thePosition, aDir), out aDist))
 			{
